@@ -3,11 +3,16 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using System.Drawing.Printing;
+using System.IO;
 
 namespace WindowsFormsApplication1
 {
     public partial class Form1 : Form
     {
+        // The printer's device capabilities (off Windows, the stand-in in stubs/gdi32).
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
+
         private void Mondai_Prt(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             // The device context is taken only to query printer metrics. It is released before any
@@ -1022,7 +1027,7 @@ namespace WindowsFormsApplication1
 
         private void dataGridView2_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            Detail1_Click_S();
+            Detail2Click();
         }
 
         private void dataGridView3_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -1116,6 +1121,91 @@ namespace WindowsFormsApplication1
             {
                 dataGridView2.Width = 713;
             }
+        }
+
+        private void textBox1_TextChanged(object sender, EventArgs e)
+        {
+            if (First_Flg != 1) Sav_Chk();
+        }
+
+        private void textBox4_TextChanged(object sender, EventArgs e)
+        {
+            // textBox4 holds the name label that the preview and the print draw as Name_Txt.
+            Name_Txt = textBox4.Text;
+            if (First_Flg != 1) Sav_Chk();
+        }
+
+        private void textBox5_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Enter commits the edit box to the cell at Sav_Col / Sav_Row. A sentence on the
+            // trailing empty row gets a new trailing row; the edit then moves on, from column 1 to
+            // column 2 of the row, and from column 2 to column 1 of the next row.
+            if (e.KeyCode != Keys.Enter) return;
+            e.SuppressKeyPress = true;
+            if (Dat_Chk_S(textBox5.Text))
+            {
+                if ((Sav_Row == dataGridView3.RowCount - 1) && (dataGridView3[1, Sav_Row].Value != null))
+                    dataGridView3.RowCount = dataGridView3.RowCount + 1;
+                Grid3Num();
+                // Mondai_Dsp reads every row's readings, so a row is laid out once it has them.
+                if (dataGridView3[2, Sav_Row].Value != null) Gyo_Get();
+                Sav_Chk();
+                if (Sav_Col == 1) Sav_Col = 2;
+                else
+                {
+                    Sav_Col = 1;
+                    Sav_Row++;
+                }
+                dataGridView3.CurrentCell = dataGridView3[Sav_Col, Sav_Row];
+                if (dataGridView3.CurrentCell.Value == null) textBox5.Text = "";
+                else textBox5.Text = dataGridView3.CurrentCell.Value.ToString();
+            }
+        }
+
+        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // 用紙の変更
+            Paper_Set(comboBox1.Text);
+            if (PaperSz.IndexOf("縦") >= 0) checkBox3.Enabled = true;
+            else checkBox3.Enabled = false;
+            if (First_Flg != 1) Gyo_Get();
+        }
+
+        private void comboBox2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // 形式・チェックの変更
+            if (comboBox2.SelectedIndex >= 2) checkBox2.Enabled = true;
+            else checkBox2.Enabled = false;
+            if (First_Flg != 1) Gyo_Get();
+        }
+
+        private void pictureBox1_Paint(object sender, PaintEventArgs e)
+        {
+            if (_bmp != null) e.Graphics.DrawImage(_bmp, 0, 0);
+        }
+
+        private void button10_Click(object sender, EventArgs e)
+        {
+            // グループ作成
+            string Txt = Microsoft.VisualBasic.Interaction.InputBox("グループ名を入力してください。", "グループ作成", "");
+            if (Txt != "")
+            {
+                Directory.CreateDirectory(MyData + "\\" + Txt);
+                Group_Get();
+                for (int i = 0; i < dataGridView1.RowCount; i++)
+                {
+                    if (dataGridView1[1, i].Value.ToString() == Txt) dataGridView1.CurrentCell = dataGridView1[1, i];
+                }
+                Group_Update();
+                if (dataGridView2.RowCount > 0) this.ActiveControl = dataGridView2;
+                else this.ActiveControl = button6;
+            }
+        }
+
+        private void button7_Click(object sender, EventArgs e)
+        {
+            // グループ削除
+            Group_G_Del();
         }
 
         private void numericUpDown1_MouseUp(object sender, MouseEventArgs e)

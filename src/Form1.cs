@@ -9,6 +9,143 @@ namespace WindowsFormsApplication1
 {
     public partial class Form1 : Form
     {
+        // 設定（Setting.ini）
+        private string[] Ini_Txt;
+        private string MyData = "";
+        private string Shisetsu = "";
+        private string Name_C = "";
+        private string ToiD = "";
+        private string D_Paper = "";
+        private string Kaito_Color = "";
+        private string Prn_Name = "";
+
+        // 用紙ごとの設定（長さは mm）
+        private string PaperSz = "";
+        private int P_Size;
+        private double P_Tate, P_Yoko, P_Zoom, Print_X, Print_Y;
+        private string F_Name, No_F, Dai_F, Name_F, Shi_F, Toi_F;
+        private double F_Size, F_Size_B, Box_LDW;
+        private double Dai_X, Dai_Y, Dai_S;
+        private double Name_X, Name_Y, Name_S, Name_LX, Name_LY, Name_LW, Name_LH, Name_LDW;
+        private double Kgr_LX, Kgr_LY, Kgr_LL, Kgr_LDW;
+        private double Cnt_LX, Cnt_LL, Cnt_LDW;
+        private double Shi_X, Shi_Y, Shi_S;
+        private double Toi_X, Toi_Y, Toi_S;
+
+        // 状態
+        private string Dir_Name = "";
+        private string ID_Name = "";
+        private string Name_Txt = "";
+        private string P_Date = "";
+        private string To_ymd = "";
+        private int Ctrl_Flg, New_Flg, First_Flg, Mondai_P, Mondai_Su, Max_ID, Cu_Row;
+        private int Sav_Col, Sav_Row, Col, Row;
+        // The registration state: above 0 the program is unregistered, 4 tells of an expired
+        // trial. Nothing in this program registers it, so it starts unregistered.
+        private int S_Chk_Flg = 1;
+        // 印刷部数（Form4 が設定する）
+        public static int Mon_MSu, Kai_MSu;
+        private System.Drawing.Printing.PrintDocument pd;
+        private Bitmap _bmp;
+
+        public Form1()
+        {
+            InitializeComponent();
+            // The settings are read before anything is shown; First_Flg keeps the layout
+            // handlers quiet while the combo boxes are filled.
+            First_Flg = 1;
+            Ini_Txt = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "\\Setting.ini", Encoding.UTF8);
+            MyData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Ini_Get("", "MyData"));
+            Directory.CreateDirectory(MyData);
+            Shisetsu = Ini_Get("", "Shisetsu");
+            Name_C = Ini_Get("", "Name_C");
+            ToiD = Ini_Get("", "ToiD");
+            D_Paper = Ini_Get("", "D_Paper");
+            Kaito_Color = Ini_Get("", "Kaito_Color");
+            Prn_Name = Ini_Get("", "Prn_Name");
+            foreach (string T in Ini_Txt)
+            {
+                if (T.StartsWith("[")) comboBox1.Items.Add(T.Trim('[', ']'));
+            }
+            comboBox1.Text = D_Paper;
+            comboBox2.SelectedIndex = 0;
+            To_ymd = DateTime.Now.ToString("yyyyMMdd");
+            dataGridView3.RowCount = 1;
+            First_Flg = 0;
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            Ctrl_Flg = 1;
+            Group_Get();
+            Mondai_Get();
+            Gmn_Clr();
+        }
+
+        /// <summary>
+        /// Reads one value of the settings: Key=Value lines, before the first [paper] line for
+        /// Sec "" and under [Sec] for a paper. A missing key gives "".
+        /// </summary>
+        private string Ini_Get(string Sec, string Key)
+        {
+            string Cur = "";
+            foreach (string T in Ini_Txt)
+            {
+                if (T.StartsWith("[")) Cur = T.Trim('[', ']');
+                else if ((Cur == Sec) && T.StartsWith(Key + "=")) return T.Substring(Key.Length + 1);
+            }
+            return "";
+        }
+
+        private double Ini_D(string Sec, string Key)
+        {
+            return System.Convert.ToDouble(Ini_Get(Sec, Key), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // 用紙の設定を読む
+        private void Paper_Set(string Sec)
+        {
+            PaperSz = Sec;
+            P_Size = System.Convert.ToInt32(Ini_Get(Sec, "P_Size"));
+            P_Tate = Ini_D(Sec, "P_Tate");
+            P_Yoko = Ini_D(Sec, "P_Yoko");
+            P_Zoom = Ini_D(Sec, "P_Zoom");
+            Print_X = Ini_D(Sec, "Print_X");
+            Print_Y = Ini_D(Sec, "Print_Y");
+            F_Name = Ini_Get(Sec, "F_Name");
+            F_Size = Ini_D(Sec, "F_Size");
+            No_F = Ini_Get(Sec, "No_F");
+            Box_LDW = Ini_D(Sec, "Box_LDW");
+            Dai_F = Ini_Get(Sec, "Dai_F");
+            Dai_S = Ini_D(Sec, "Dai_S");
+            Dai_X = Ini_D(Sec, "Dai_X");
+            Dai_Y = Ini_D(Sec, "Dai_Y");
+            Name_F = Ini_Get(Sec, "Name_F");
+            Name_S = Ini_D(Sec, "Name_S");
+            Name_X = Ini_D(Sec, "Name_X");
+            Name_Y = Ini_D(Sec, "Name_Y");
+            Name_LX = Ini_D(Sec, "Name_LX");
+            Name_LY = Ini_D(Sec, "Name_LY");
+            Name_LW = Ini_D(Sec, "Name_LW");
+            Name_LH = Ini_D(Sec, "Name_LH");
+            Name_LDW = Ini_D(Sec, "Name_LDW");
+            Kgr_LX = Ini_D(Sec, "Kgr_LX");
+            Kgr_LY = Ini_D(Sec, "Kgr_LY");
+            Kgr_LL = Ini_D(Sec, "Kgr_LL");
+            Kgr_LDW = Ini_D(Sec, "Kgr_LDW");
+            Cnt_LX = Ini_D(Sec, "Cnt_LX");
+            Cnt_LL = Ini_D(Sec, "Cnt_LL");
+            Cnt_LDW = Ini_D(Sec, "Cnt_LDW");
+            Shi_F = Ini_Get(Sec, "Shi_F");
+            Shi_S = Ini_D(Sec, "Shi_S");
+            Shi_X = Ini_D(Sec, "Shi_X");
+            Shi_Y = Ini_D(Sec, "Shi_Y");
+            Toi_F = Ini_Get(Sec, "Toi_F");
+            Toi_S = Ini_D(Sec, "Toi_S");
+            Toi_X = Ini_D(Sec, "Toi_X");
+            Toi_Y = Ini_D(Sec, "Toi_Y");
+        }
+
         /// <summary>
         /// Validates one edited cell of the question grid. Column 1 holds the sentence with up to
         /// three bracketed questions; column 2 holds the readings split by slashes. Returns false
@@ -366,8 +503,9 @@ namespace WindowsFormsApplication1
             R_G = 0;
             m = 1;
             l = 1;
-            // Checkbox 3 takes Kgr_LX off the usable length before any row is placed.
-            if (checkBox3.Checked) Gyo_X = P_Tate - Kgr_LX;
+            // With checkbox 3 the rows start below the header line, so Kgr_LY comes off the usable
+            // length before any row is placed.
+            if (checkBox3.Checked) Gyo_X = P_Tate - Kgr_LY;
             else Gyo_X = P_Tate;
 
             if ((dataGridView3.RowCount > 1) | (dataGridView3[1, 0].Value != null))
@@ -463,6 +601,57 @@ namespace WindowsFormsApplication1
             dataGridView3.CurrentCell = dataGridView3[1, 0];
             Mondai_Dsp();
             textBox1.Focus();
+        }
+
+        /// <summary>
+        /// Shows the screen Ctrl_Flg names: 1 the list of groups and question sets, 2 the editor.
+        /// The editor starts empty for a new set (New_Flg 1); otherwise it loads the current
+        /// dataGridView2 row's file, and a set with a print date opens locked.
+        /// </summary>
+        private void Gmn_Clr()
+        {
+            string[] T;
+            int i;
+
+            panel1.Visible = (Ctrl_Flg == 1);
+            M_Edit1.Visible = (Ctrl_Flg == 1);
+            panel2.Visible = (Ctrl_Flg == 2);
+            M_Edit2.Visible = (Ctrl_Flg == 2);
+            label9.Text = "";
+            if (Ctrl_Flg == 1)
+            {
+                if (dataGridView2.RowCount > 0) this.ActiveControl = dataGridView2;
+                else if (dataGridView1.RowCount > 0) this.ActiveControl = button6;
+                else this.ActiveControl = button10;
+            }
+            else if (New_Flg == 1)
+            {
+                P_Date = "";
+                New_Edit();
+            }
+            else
+            {
+                T = File.ReadAllLines(MyData + "\\" + Dir_Name + "\\" + dataGridView2[9, dataGridView2.CurrentRow.Index].Value.ToString(), Encoding.GetEncoding("Shift_JIS"));
+                dataGridView3.RowCount = 0;
+                dataGridView3.RowCount = (T.Length - 8) / 2 + 1;
+                for (i = 0; i < (T.Length - 8) / 2; i++)
+                {
+                    Sav_Row = i;
+                    Sav_Col = 1;
+                    Dat_Chk_S(T[8 + i * 2].Replace("\"", ""));
+                    Sav_Col = 2;
+                    Dat_Chk_S(T[9 + i * 2].Replace("\"", ""));
+                }
+                Sav_Col = 1;
+                Sav_Row = dataGridView3.RowCount - 1;
+                dataGridView3.CurrentCell = dataGridView3[Sav_Col, Sav_Row];
+                textBox5.Text = "";
+                Grid3Num();
+                Gyo_Get();
+                Sav_Chk();
+                if (P_Date != "") SG3_Lock();
+                this.ActiveControl = textBox5;
+            }
         }
 
         private void Sav_Chk()
@@ -611,6 +800,10 @@ namespace WindowsFormsApplication1
             // over.
             for (int i = 1; i <= 7; i++) dataGridView2[i, dataGridView2.RowCount - 1].Value = dataGridView2[i, dataGridView2.CurrentRow.Index].Value;
             dataGridView2[9, dataGridView2.RowCount - 1].Value = "\\mon_a" + Max_ID.ToString().PadLeft(3, '0') + ".knj";
+            // The copy becomes the current row, and PDate_Del drops the date from its file and
+            // column 10.
+            dataGridView2.CurrentCell = dataGridView2[1, dataGridView2.RowCount - 1];
+            PDate_Del();
             Grid2Num();
         }
 
@@ -653,6 +846,90 @@ namespace WindowsFormsApplication1
             dataGridView2[10, dataGridView2.CurrentRow.Index].Value = "";
         }
 
+        // ファイル関係
+
+        /// <summary>
+        /// Lists the open group's set files (mon_aNNN.knj) in dataGridView2 and keeps the highest
+        /// NNN in Max_ID. Line 5 of a file is the three flags followed by the print date.
+        /// </summary>
+        private void Mondai_Get()
+        {
+            string[] T;
+            string Rec;
+            int i, j;
+
+            dataGridView2.RowCount = 0;
+            Max_ID = 0;
+            if (Dir_Name != "")
+            {
+                string[] Fls = Directory.GetFiles(MyData + "\\" + Dir_Name, "mon_a*.knj");
+                Array.Sort(Fls, StringComparer.Ordinal);
+                foreach (string Fl in Fls)
+                {
+                    T = File.ReadAllLines(Fl, Encoding.GetEncoding("Shift_JIS"));
+                    dataGridView2.RowCount = dataGridView2.RowCount + 1;
+                    i = dataGridView2.RowCount - 1;
+                    for (j = 1; j <= 8; j++) dataGridView2[j, i].Value = T[j - 1].Replace("\"", "");
+                    Rec = dataGridView2[5, i].Value.ToString();
+                    if (Rec.Length > 3)
+                    {
+                        dataGridView2[5, i].Value = Rec.Substring(0, 3);
+                        dataGridView2[10, i].Value = Rec.Substring(3);
+                    }
+                    else dataGridView2[10, i].Value = "";
+                    dataGridView2[9, i].Value = "\\" + Path.GetFileName(Fl);
+                    j = System.Convert.ToInt32(Path.GetFileName(Fl).Substring(5, 3));
+                    if (j > Max_ID) Max_ID = j;
+                }
+            }
+            Grid2Num();
+        }
+
+        /// <summary>
+        /// Saves the set in the editor, one quoted Shift_JIS value a line: the eight header values
+        /// (line 5 the three flags and the print date), then each question's sentence and readings.
+        /// A new set gets the next file name and a new dataGridView2 row.
+        /// </summary>
+        private void Dat_Wrt()
+        {
+            int i, R;
+            StreamWriter bw;
+
+            if (New_Flg == 1)
+            {
+                Max_ID++;
+                dataGridView2.RowCount = dataGridView2.RowCount + 1;
+                R = dataGridView2.RowCount - 1;
+                dataGridView2[9, R].Value = "\\mon_a" + Max_ID.ToString().PadLeft(3, '0') + ".knj";
+                dataGridView2.CurrentCell = dataGridView2[1, R];
+                Grid2Num();
+                New_Flg = 0;
+            }
+            R = dataGridView2.CurrentRow.Index;
+            dataGridView2[1, R].Value = textBox1.Text;
+            dataGridView2[2, R].Value = textBox2.Text;
+            dataGridView2[3, R].Value = comboBox1.Text;
+            dataGridView2[4, R].Value = comboBox2.Text;
+            dataGridView2[5, R].Value = (checkBox1.Checked ? "1" : "0") + (checkBox2.Checked ? "1" : "0") + (checkBox3.Checked ? "1" : "0");
+            dataGridView2[6, R].Value = numericUpDown1.Value.ToString();
+            dataGridView2[7, R].Value = textBox3.Text;
+            dataGridView2[8, R].Value = textBox4.Text;
+            dataGridView2[10, R].Value = P_Date;
+            ID_Name = MyData + "\\" + Dir_Name + "\\" + dataGridView2[9, R].Value.ToString();
+            bw = new StreamWriter(ID_Name, false, Encoding.GetEncoding("Shift_JIS"));
+            for (i = 1; i <= 8; i++)
+            {
+                if (i == 5) bw.WriteLine("\"" + dataGridView2[5, R].Value.ToString() + P_Date + "\"");
+                else bw.WriteLine("\"" + dataGridView2[i, R].Value.ToString() + "\"");
+            }
+            for (i = 0; i <= dataGridView3.RowCount - 2; i++)
+            {
+                bw.WriteLine("\"" + dataGridView3[1, i].Value + "\"");
+                bw.WriteLine("\"" + dataGridView3[2, i].Value + "\"");
+            }
+            bw.Close();
+        }
+
         // 問題に関する
 
         private void Mondai_G_Del()
@@ -676,6 +953,31 @@ namespace WindowsFormsApplication1
                 if (dataGridView2.RowCount > 0) this.ActiveControl = dataGridView2;
                 else this.ActiveControl = button6;
             }
+        }
+
+        /// <summary>
+        /// Lists the folders of MyData in dataGridView1 and opens the first of them, or none.
+        /// </summary>
+        private void Group_Get()
+        {
+            string[] Dirs = Directory.GetDirectories(MyData);
+            Array.Sort(Dirs, StringComparer.Ordinal);
+            dataGridView1.RowCount = 0;
+            foreach (string D in Dirs)
+            {
+                dataGridView1.RowCount = dataGridView1.RowCount + 1;
+                dataGridView1[1, dataGridView1.RowCount - 1].Value = Path.GetFileName(D);
+            }
+            Grid1Num();
+            if (dataGridView1.RowCount > 0) Dir_Name = dataGridView1[1, 0].Value.ToString();
+            else Dir_Name = "";
+            button6.Enabled = (dataGridView1.RowCount > 0);
+        }
+
+        private void Group_Update()
+        {
+            Dir_Name = dataGridView1[1, dataGridView1.CurrentRow.Index].Value.ToString();
+            Mondai_Get();
         }
 
         private void Group_G_Del()
@@ -713,6 +1015,9 @@ namespace WindowsFormsApplication1
 
         private void Data_Set()
         {
+            // First_Flg is held at 1 while the controls are filled, so that their handlers don't
+            // lay out a half-loaded set; Gmn_Clr lays it out after.
+            First_Flg = 1;
             textBox1.Text = "";
             textBox2.Text = "";
             textBox3.Text = "";
@@ -778,6 +1083,7 @@ namespace WindowsFormsApplication1
                 if (Name_Txt == "") Name_Txt = Name_C;
                 textBox4.Text = Name_Txt;
             }
+            First_Flg = 0;
         }
 
         private void Grid1Num() // 番号表示
