@@ -45,6 +45,26 @@ namespace Tests
             f.Close();
         }
 
+        [Fact]
+        public void A_question_row_is_copied_to_the_end_and_deleted()
+        {
+            var f = App.ThreeKinds();
+            var g3 = App.Grid(f, 3);
+            g3.CurrentCell = g3[1, 0];
+            Menu(f, "Copy3").PerformClick();
+            Assert.Equal(5, g3.RowCount);
+            Assert.Equal("(漢字)を書く。", g3[1, 3].Value);
+            Assert.Equal("かん/じ", g3[2, 3].Value);
+            Assert.Equal(new object[] { "4", 6 }, new[] { g3[0, 3].Value, g3[3, 3].Value });
+
+            g3.CurrentCell = g3[1, 1];
+            Menu(f, "LineDel3").PerformClick();
+            Assert.Equal(4, g3.RowCount);
+            Assert.Equal("<文>を読む。", g3[1, 1].Value);
+            Assert.Equal(new object[] { "3", 3 }, new[] { g3[0, 2].Value, g3[3, 1].Value });
+            f.Close();
+        }
+
         // A group 1年 holding mon_a001.knj, printed on 2026/12/01, with the given line 5.
         static string Group(string line5)
         {
