@@ -628,6 +628,7 @@ namespace WindowsFormsApplication1
             {
                 P_Date = "";
                 New_Edit();
+                Sav_Chk();
             }
             else
             {

@@ -36,21 +36,33 @@ namespace Tests
             return f;
         }
 
-        // A new set in the editor holding one question of each bracket kind.
-        public static Form1 ThreeKinds()
+        // The editor opened by 新規作成 on a new set, in the group 1年 of a new data folder.
+        public static Form1 NewSet()
         {
             string data = NewData();
             Directory.CreateDirectory(Path.Combine(data, "1年"));
             var f = Start(data);
             C<Button>(f, "button6").PerformClick();
+            return f;
+        }
+
+        // A new set in the editor holding one question of each bracket kind.
+        public static Form1 ThreeKinds()
+        {
+            var f = NewSet();
             C<TextBox>(f, "textBox1").Text = "漢字テスト";
+            ThreeQuestions(f);
+            return f;
+        }
+
+        public static void ThreeQuestions(Form1 f)
+        {
             Enter(f, "(漢字)を書く。");
             Enter(f, "かん/じ");
             Enter(f, "{ふりがな}をふる");
             Enter(f, "振り仮名");
             Enter(f, "<文>を読む。");
             Enter(f, "ぶん");
-            return f;
         }
 
         public static object Get(object o, string name) { return o.GetType().GetField(name, All).GetValue(o); }

@@ -29,10 +29,7 @@ namespace Tests
         {
             // On A4縦 (297 mm, characters of 8 mm) each row takes 68 mm and 2.4 mm of spacing,
             // and a line keeps 4 characters free: the fourth row starts line 2.
-            string data = App.NewData();
-            Directory.CreateDirectory(Path.Combine(data, "1年"));
-            var f = App.Start(data);
-            App.C<Button>(f, "button6").PerformClick();
+            var f = App.NewSet();
             Enter4(f);
             var g = App.Grid(f, 3);
             Assert.Equal(new object[] { 1, 1, 1, 2 }, new[] { g[17, 0].Value, g[17, 1].Value, g[17, 2].Value, g[17, 3].Value });

@@ -16,7 +16,15 @@ namespace Tests
         [Fact]
         public void A_set_is_made_saved_and_reopened_with_the_same_rows()
         {
-            var f = App.ThreeKinds();
+            // 保存 needs the title, and 印刷 a first question too.
+            var f = App.NewSet();
+            var save = App.C<Button>(f, "button1");
+            var print = App.C<Button>(f, "button2");
+            Assert.False(save.Enabled || print.Enabled);
+            App.C<TextBox>(f, "textBox1").Text = "漢字テスト";
+            Assert.True(save.Enabled && !print.Enabled);
+            App.ThreeQuestions(f);
+            Assert.True(print.Enabled);
             string data = (string)App.Get(f, "MyData");
             var g3 = App.Grid(f, 3);
             Assert.Equal(4, g3.RowCount);
@@ -27,7 +35,7 @@ namespace Tests
             Assert.Equal(4, g3.RowCount);
             Assert.Null(g3[1, 3].Value);
 
-            App.C<Button>(f, "button1").PerformClick();
+            save.PerformClick();
             string file = Path.Combine(data, "1年", "mon_a001.knj");
             Assert.True(File.Exists(file));
             var asked = App.Answer(DialogResult.No);
