@@ -1197,8 +1197,7 @@ namespace WindowsFormsApplication1
                     if (dataGridView1[1, i].Value.ToString() == Txt) dataGridView1.CurrentCell = dataGridView1[1, i];
                 }
                 Group_Update();
-                if (dataGridView2.RowCount > 0) this.ActiveControl = dataGridView2;
-                else this.ActiveControl = button6;
+                Gmn_Clr();
             }
         }
 
