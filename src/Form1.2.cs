@@ -725,9 +725,10 @@ namespace WindowsFormsApplication1
                     Oy = Oy + F_Size_B * 0.7 + F_Size_B / 4;
                 }
                 // Readings are split on "/", one piece per answer slot. Y_Yobi is the read
-                // position, and a missing "/" runs to the end of the string.
+                // position, and a missing "/" runs to the end of the string. A row without
+                // readings, or with fewer pieces than slots, leaves the remaining slots empty.
                 Tekisuu = dataGridView3[1, Bn].Value.ToString();
-                Josuushi_Txt = dataGridView3[2, Bn].Value.ToString();
+                Josuushi_Txt = System.Convert.ToString(dataGridView3[2, Bn].Value);
                 Y_Yobi = 0;
                 for (Dmo_Siki = 1; (Dmo_Siki <= 7); Dmo_Siki = (Dmo_Siki + 1))
                 {
@@ -782,7 +783,7 @@ namespace WindowsFormsApplication1
                                             Dy = (Oy + F_Size_B + Py) * P_Over + 0.5;
                                             fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 1, 2, Black_Col, Josuushi_Txt.Substring(Y_Yobi, (Slash_P - Y_Yobi)), f, 0);
                                             Oy = (Oy + F_Size_B * 2);
-                                            Y_Yobi = (Slash_P + 1);
+                                            Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
                                         }
                                         break;
                                     // Type 2 spreads the reading's characters evenly over the
@@ -805,7 +806,7 @@ namespace WindowsFormsApplication1
                                             Sub_Y = Sub_Y + Kankaku + F_Size_B / 2;
                                         }
                                         Oy = (Oy + F_Size_B * 2 * 3);
-                                        Y_Yobi = (Slash_P + 1);
+                                        Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
                                         break;
                                     // Type 3 prints the reading in red beside its run, spread over
                                     // the slot length.
@@ -826,7 +827,7 @@ namespace WindowsFormsApplication1
                                             Sub_Y = Sub_Y + Kankaku + F_Size_B / 2;
                                         }
                                         Oy = Oy + F_Size_B * 2 * Yoko_LenW[Dmo_Siki];
-                                        Y_Yobi = Slash_P + 1;
+                                        Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
                                         break;
                                 }
                                 if ((Yoko_LenW[Dmo_Siki + 1] > 0))

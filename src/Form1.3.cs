@@ -726,9 +726,10 @@ namespace WindowsFormsApplication1
                 }
 
                 w_str = dataGridView3[1, iCnt].Value.ToString();
-                // Column 2 is read without a null check. Its text is split on "/", with one piece
-                // per box cell for kind 1 and one piece per whole box for kinds 2 and 3.
-                w_str1 = dataGridView3[2, iCnt].Value.ToString();
+                // Column 2 is split on "/", with one piece per box cell for kind 1 and one piece
+                // per whole box for kinds 2 and 3. A row without readings, or with fewer pieces
+                // than boxes, leaves the remaining boxes empty.
+                w_str1 = System.Convert.ToString(dataGridView3[2, iCnt].Value);
                 Int32 w_position = 0;
                 Int32 taisu;
 
@@ -786,7 +787,7 @@ namespace WindowsFormsApplication1
                                             fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 1, 2, color, w_str1.Substring(w_position, i - w_position), font, 0);
                                             kaigyou = kaigyou + F_Size_B / 2;
                                             Dy = Dy + F_Size_B * 2;
-                                            w_position = i + 1;
+                                            w_position = System.Math.Min(i + 1, w_str1.Length);
                                         }
                                         break;
                                     case 2:
@@ -807,7 +808,7 @@ namespace WindowsFormsApplication1
                                             i_hyouji = i_hyouji + kaigyou + F_Size_B / 2;
                                         }
                                         Dy = Dy + F_Size_B * 2 * 3;
-                                        w_position = i + 1;
+                                        w_position = System.Math.Min(i + 1, w_str1.Length);
                                         break;
                                     case 3:
                                         i = w_str1.IndexOf("/", w_position);
@@ -828,7 +829,7 @@ namespace WindowsFormsApplication1
                                             i_hyouji = i_hyouji + kaigyou + F_Size_B / 2;
                                         }
                                         Dy = Dy + F_Size_B * 2 * yoko_bai_za[ii];
-                                        w_position = i + 1;
+                                        w_position = System.Math.Min(i + 1, w_str1.Length);
                                         break;
                                 }
                                 if (yoko_bai_za[ii + 1] > 0)
@@ -1147,8 +1148,7 @@ namespace WindowsFormsApplication1
                 if ((Sav_Row == dataGridView3.RowCount - 1) && (dataGridView3[1, Sav_Row].Value != null))
                     dataGridView3.RowCount = dataGridView3.RowCount + 1;
                 Grid3Num();
-                // Mondai_Dsp reads every row's readings, so a row is laid out once it has them.
-                if (dataGridView3[2, Sav_Row].Value != null) Gyo_Get();
+                Gyo_Get();
                 Sav_Chk();
                 if (Sav_Col == 1) Sav_Col = 2;
                 else

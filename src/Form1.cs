@@ -425,7 +425,9 @@ namespace WindowsFormsApplication1
                         else Chk_C[i] = Txt.IndexOf('/', Chk_C[i - 1] + 1);
                     }
                     // 最後以外に最後の位置があるならば
-                    if (Chk_C[0] > 0)
+                    // A slash found on the last pass, even at position 0, is one too many. With no
+                    // question counted (j = 0, the sentence not yet accepted), no readings can fit.
+                    if ((Chk_C[0] >= 0) | (j == 0))
                     {
                         label9.Text = "/ の数が違います。";
                         Nx = false;
@@ -831,12 +833,12 @@ namespace WindowsFormsApplication1
             {
                 i++;
                 // Line 5 holds the print date in quotes. It is cut to its first three characters,
-                // and "00" pads short values so Substring(0, 3) cannot throw. For example, "1"
-                // becomes "100".
+                // and "000" pads short values so Substring(0, 3) cannot throw. For example, "1"
+                // becomes "100", and "" becomes "000".
                 if (i == 5)
                 {
                     T = T.Replace("\"", "");
-                    T = T + "00";
+                    T = T + "000";
                     T = "\"" + T.Substring(0, 3) + "\"";
                 }
                 bw.WriteLine(T);

@@ -69,6 +69,17 @@ namespace Tests
             f.Close();
         }
 
+        [Fact]
+        public void A_sentence_without_its_readings_yet_is_laid_out_previewed_and_printed()
+        {
+            var f = App.NewSet();
+            App.Enter(f, "(漢字)を書く。");
+            Assert.Equal(1, App.Grid(f, 3)[17, 0].Value);
+            using (var b = Page(f, 1)) Sheet(b);
+            using (var b = Page(f, 2)) Sheet(b);
+            f.Close();
+        }
+
         static int Pdfs(string dir) { return Directory.Exists(dir) ? Directory.GetFiles(dir, "*.pdf").Length : 0; }
 
         [Fact]

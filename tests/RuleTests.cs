@@ -45,10 +45,11 @@ namespace Tests
         [InlineData("(漢字)", "/かんじ", "最初の / の前に文字がありません。")]
         [InlineData("(漢字字)", "か//じ", "/ / の間に文字がありません。")]
         [InlineData("(漢字)", "かん/", "最後が / になっています。")]
+        [InlineData(null, "かん", "/ の数が違います。")]   // no sentence accepted yet
         public void Wrong_readings_are_rejected_with_their_message(string sentence, string readings, string message)
         {
             var f = Editor();
-            Assert.Equal("", Check(f, 1, sentence));
+            if (sentence != null) Assert.Equal("", Check(f, 1, sentence));
             Assert.Equal(message, Check(f, 2, readings));
             Assert.Null(App.Grid(f, 3)[2, 0].Value);
             f.Close();

@@ -113,6 +113,19 @@ namespace Tests
         }
 
         [Fact]
+        public void A_copy_of_a_set_with_no_flags_line_gets_the_flags_off()
+        {
+            string data = Group("");
+            var f = App.Start(data);
+            Menu(f, "Copy1").PerformClick();
+            var lines = File.ReadAllLines(Path.Combine(data, "1年", "mon_a002.knj"), App.Sjis);
+            Assert.Equal(12, lines.Length);
+            Assert.Equal("\"000\"", lines[4]);
+            Assert.False(File.Exists(Path.Combine(data, "1年", "Temp999.prn")));
+            f.Close();
+        }
+
+        [Fact]
         public void A_printed_set_opens_locked_until_its_print_date_is_deleted()
         {
             string data = Group("1002026/12/01");
