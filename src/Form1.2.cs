@@ -123,6 +123,7 @@ namespace WindowsFormsApplication1
             Red_Col = System.Drawing.Color.Red.ToArgb();
             // The bitmap must be created after the picture box is resized so it matches the new
             // size.
+            if (_bmp != null) _bmp.Dispose();
             _bmp = new System.Drawing.Bitmap(pictureBox1.Width, pictureBox1.Height);
             gra = System.Drawing.Graphics.FromImage(_bmp);
             // P_Scn is the text angle passed to fontOut: 270 draws vertically, 0 horizontally.
@@ -863,6 +864,7 @@ namespace WindowsFormsApplication1
                     Oy = Oy + F_Size_B * Txt_Y;
                 }
             }
+            gra.Dispose();
             pictureBox1.Refresh();
         }
         

@@ -401,7 +401,7 @@ namespace WindowsFormsApplication1
                                 // one character to the left, so that it lines up in vertical text.
                                 if (w_str.Substring(hyouji_ichi, 1) == "－")
                                 {
-                                    dX = (P_Yoko - Dx + w - F_Size_B) * dp_zoom + 0.5;
+                                    dX = (P_Yoko - shift_x - Dx + w - F_Size_B) * dp_zoom + 0.5;
                                     lngFontDirection = 1;
                                     Hosei = 0;
                                 }
@@ -916,6 +916,7 @@ namespace WindowsFormsApplication1
             // Mondai_P tells the print code which one it is.
             Form4 f4 = new Form4();
             f4.ShowDialog();
+            f4.Dispose();
             if (Mon_MSu > 0 || Kai_MSu > 0)
             {
                 if (S_Chk_Flg == 4)

@@ -1182,6 +1182,7 @@ namespace WindowsFormsApplication1
                 Pic.DrawString(Txt, n_font, c, 0, 0, face);
             }
             Pic.ResetTransform();
+            face.Dispose();
         }
     }
 }
