@@ -65,7 +65,7 @@ namespace WindowsFormsApplication1
             // a saved name that is no longer installed falls back to the same default.
             if ((Prn_Name == ""))
             {
-                Prn_Name = pd.PrinterSettings.PrinterName.ToString();
+                Prn_Name = pd.PrinterSettings.PrinterName;
             }
             else
             {
@@ -879,7 +879,7 @@ namespace WindowsFormsApplication1
             pr.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(Mondai_Prt);
             if ((Prn_Name == ""))
             {
-                Prn_Name = pr.PrinterSettings.PrinterName.ToString();
+                Prn_Name = pr.PrinterSettings.PrinterName;
             }
             else
             {

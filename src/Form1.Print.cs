@@ -25,7 +25,7 @@ namespace WindowsFormsApplication1
             Int32[] yoko_sen = new Int32[6];
             int iCnt, i, ii;
             double dp_zoom, dX, dY, W_X, W_Y;
-            double w, h, w1, h1, R_Print_Pitch, R_Print_Font, wmove;
+            double w, h, w1, R_Print_Pitch, R_Print_Font, wmove;
             double shift_x, retsu_kan, Dx, Dy, Dx1, Dy1, dY1, S_X, i_hyouji, kaigyou, gyou_zengo_mod;
 
             int yoko_c, i_d, i_n, ii_n, yoko_sen_ct_set, Hdot, hyouji_ichi;
@@ -44,11 +44,10 @@ namespace WindowsFormsApplication1
             dp_zoom = GetDeviceCaps(hdc, 90) / 25.4;
 
             // Index 112 is PHYSICALOFFSETX and 113 is PHYSICALOFFSETY: the unprintable margin, in
-            // device dots. Index 8 is HORZRES and 10 is VERTRES: the printable area, in dots.
+            // device dots. Index 8 is HORZRES: the printable width, in dots.
             R_Print_Pitch = GetDeviceCaps(hdc, 112);
             R_Print_Font = GetDeviceCaps(hdc, 113);
             w1 = GetDeviceCaps(hdc, 8);
-            h1 = GetDeviceCaps(hdc, 10);
             e.Graphics.ReleaseHdc();
 
             e.Graphics.PageUnit = GraphicsUnit.Pixel;
@@ -777,15 +776,12 @@ namespace WindowsFormsApplication1
                                             // A missing "/" takes the rest of the string as the
                                             // last piece.
                                             if (i < 0) i = w_str1.Length;
-                                            taisu = i - w_position;
-                                            kaigyou = (4 - (i - w_position)) / 4 * F_Size_B;
                                             dX = (P_Yoko - shift_x - Dx + F_Size_B * 1.15 + w) * dp_zoom + 0.5;
                                             dY = (Dy + F_Size_B + h) * dp_zoom + 0.5;
                                             // Each kind-1 piece is drawn horizontally (direction
                                             // 1) just to the right of its cell, one piece per
                                             // two-character cell.
                                             fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 1, 2, color, w_str1.Substring(w_position, i - w_position), font, 0);
-                                            kaigyou = kaigyou + F_Size_B / 2;
                                             Dy = Dy + F_Size_B * 2;
                                             w_position = System.Math.Min(i + 1, w_str1.Length);
                                         }

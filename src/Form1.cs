@@ -159,11 +159,8 @@ namespace WindowsFormsApplication1
             int[] C_ = new int[4];
             int[] P_ = new int[4];
             int[] A_ = new int[4];
-            int[] B_ = new int[4];
             int[] C__ = new int[4];
             int[] P__ = new int[4];
-            int[] A__ = new int[4];
-            int[] B__ = new int[4];
             int[] Chk_C = new int[256];
             int[] Mon_Su = new int[8];
             int i, j, K;

@@ -6,19 +6,15 @@
  */
 #define DPI 300
 #define A4_W_MM 210
-#define A4_H_MM 297
 
 int GetDeviceCaps(void *hdc, int index)
 {
     (void)hdc;
     switch (index) {
-    case 88:  /* LOGPIXELSX */
     case 90:  /* LOGPIXELSY */
         return DPI;
     case 8:   /* HORZRES: printable width in dots */
         return A4_W_MM * DPI * 10 / 254;
-    case 10:  /* VERTRES: printable height in dots */
-        return A4_H_MM * DPI * 10 / 254;
     case 112: /* PHYSICALOFFSETX */
     case 113: /* PHYSICALOFFSETY */
         return 0;
