@@ -13,9 +13,9 @@ namespace WindowsFormsApplication1
         /// </summary>
         private void Mondai_Dsp()
         {
-            string Tekisuu;
-            string Josuushi_Txt;
-            string Bnkpr_Txt;
+            string Mondai_Txt;
+            string Yomi_Txt;
+            string Kogaki_Txt;
             double Px;
             double Py;
             double Dx;
@@ -24,13 +24,13 @@ namespace WindowsFormsApplication1
             double Ly;
             double Lw;
             double Lh;
-            double Q_Pkg;
+            double Ox;
             double Oy;
             double Sub_Y;
-            double Ground20;
-            double Mx1;
+            double Side_Inset;
+            double Col_Pitch;
             double Kankaku;
-            double Kan_Kori;
+            double Dan_H;
             double Txt_Y;
             double P_Over;
             int i;
@@ -39,28 +39,28 @@ namespace WindowsFormsApplication1
             int Red_Col;
             int Yoko;
             int Yblock_Flg;
-            int T_Kugiri;
+            int Txt_Pos;
             int Kai_Suu;
-            int Y_Yobi;
+            int Yomi_Pos;
             int Slash_P;
-            int Cr1;
+            int Yomi_Len;
             int m;
             int Gy;
-            int Jisuu;
-            int Ryo;
+            int Gy_Rest;
+            int Dan;
             int Dan_Flg;
-            int Dmo_Siki;
-            float P_Scn;
+            int Seg;
+            float Txt_Rad;
             int[] Yoko_LenW = new int[8];
-            int[] Yblock_Col = new int[7];
+            int[] Kogaki_Su = new int[7];
             int[] P_Siki = new int[4];
-            int[] Q_Scn = new int[6];
+            int[] Dan_Top = new int[6];
             pd = new System.Drawing.Printing.PrintDocument();
             System.Drawing.Font f;
             System.Drawing.Point[] pot = new System.Drawing.Point[4];
             System.Drawing.Pen lin;
             System.Drawing.Graphics gra;
-            byte Yblock_Bld;
+            byte Txt_Rot;
             // An empty saved name falls back to the default printer of a fresh PrintDocument, and
             // a saved name that is no longer installed falls back to the same default.
             if ((Prn_Name == ""))
@@ -114,8 +114,8 @@ namespace WindowsFormsApplication1
             }
             Gy = 0;
             Yblock_Flg = 0;
-            Mx1 = 0;
-            Q_Pkg = 0;
+            Col_Pitch = 0;
+            Ox = 0;
             Oy = 0;
             Px = Print_X;
             Py = Print_Y;
@@ -126,26 +126,26 @@ namespace WindowsFormsApplication1
             if (_bmp != null) _bmp.Dispose();
             _bmp = new System.Drawing.Bitmap(pictureBox1.Width, pictureBox1.Height);
             gra = System.Drawing.Graphics.FromImage(_bmp);
-            // P_Scn is the text angle passed to fontOut: 270 draws vertically, 0 horizontally.
+            // Txt_Rad is the text angle passed to fontOut: 270 draws vertically, 0 horizontally.
             // With checkBox3 checked the title and name are laid out horizontally.
             if ((checkBox3.Checked == true))
             {
-                P_Scn = 0;
+                Txt_Rad = 0;
             }
             else
             {
-                P_Scn = 270;
+                Txt_Rad = 270;
             }
             // Every coordinate follows the pattern (layout value + print offset) * P_Over + 0.5,
             // so the later int cast rounds to the nearest pixel.
             f = new System.Drawing.Font(Dai_F, ((int)((Dai_S * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
             Dx = (Dai_X + Px) * P_Over + 0.5;
             Dy = (Dai_Y + Py) * P_Over + 0.5;
-            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Black_Col, textBox1.Text, f, 0);
+            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Black_Col, textBox1.Text, f, 0);
             f = new System.Drawing.Font(Name_F, ((int)((Name_S * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
             Dx = (Name_X + Px) * P_Over + 0.5;
             Dy = (Name_Y + Py) * P_Over + 0.5;
-            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 2, 2, Black_Col, Name_Txt, f, 0);
+            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 2, 2, Black_Col, Name_Txt, f, 0);
             if ((Name_LDW > 0))
             {
                 Lx = (Name_LX + Px) * P_Over + 0.5;
@@ -188,21 +188,21 @@ namespace WindowsFormsApplication1
                     // Tier height is the usable height divided by the tier count. With the
                     // horizontal header the top begins below Kgr_LY + F_Size; otherwise one F_Size
                     // margin is left at top and bottom.
-                    Kan_Kori = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex;
+                    Dan_H = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex;
                 }
                 else
                 {
-                    Kan_Kori = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex;
+                    Dan_H = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex;
                 }
                 for (i = 1; (i <= (comboBox2.SelectedIndex - 1)); i = (i + 1))
                 {
                     if ((checkBox3.Checked == true))
                     {
-                        Ly = (Kan_Kori * i + Kgr_LY + Py) * P_Over + 0.5;
+                        Ly = (Dan_H * i + Kgr_LY + Py) * P_Over + 0.5;
                     }
                     else
                     {
-                        Ly = (Kan_Kori * i + Py) * P_Over + 0.5;
+                        Ly = (Dan_H * i + Py) * P_Over + 0.5;
                     }
                     pot[0] = new System.Drawing.Point(((int)(Lx)), ((int)(Ly)));
                     pot[1] = new System.Drawing.Point(((int)((Lx + Lw))), ((int)(Ly)));
@@ -211,62 +211,62 @@ namespace WindowsFormsApplication1
                 }
             }
             f = new System.Drawing.Font(Shi_F, ((int)((Shi_S * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
-            P_Scn = 0;
+            Txt_Rad = 0;
             Dx = (Shi_X + Px) * P_Over + 0.5;
             Dy = (Shi_Y + Py) * P_Over + 0.5;
-            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 0, Black_Col, Shisetsu, f, 0);
+            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 0, Black_Col, Shisetsu, f, 0);
             f = new System.Drawing.Font(Toi_F, ((int)((Toi_S * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
-            P_Scn = 270;
+            Txt_Rad = 270;
             Dx = (Toi_X + Px) * P_Over + 0.5;
             Dy = (Toi_Y + Py) * P_Over + 0.5;
-            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Black_Col, textBox3.Text, f, 0);
+            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Black_Col, textBox3.Text, f, 0);
             f = new System.Drawing.Font(F_Name, ((int)((F_Size * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
-            // Layout setup is skipped when the first sentence cell is empty, and Gy, Mx1 and Q_Pkg
-            // then stay at zero.
+            // Layout setup is skipped when the first sentence cell is empty, and Gy, Col_Pitch and
+            // Ox then stay at zero.
             if ((dataGridView3[1, 0].Value != null))
             {
                 if ((comboBox2.SelectedIndex > 0))
                 {
-                    // Rows are split across tiers: Gy rows per tier, and the first Jisuu tiers
-                    // take one extra row. Q_Scn[Ryo] is the first row index of tier Ryo + 1. For
-                    // example, 7 rows and 3 tiers give Gy 2 and Jisuu 1, so Q_Scn is 3, 5 and 7,
-                    // and the tiers hold rows 0-2, 3-4 and 5-6.
+                    // Rows are split across tiers: Gy rows per tier, and the first Gy_Rest tiers
+                    // take one extra row. Dan_Top[Dan] is the first row index of tier Dan + 1.
+                    // For example, 7 rows and 3 tiers give Gy 2 and Gy_Rest 1, so Dan_Top is 3, 5
+                    // and 7, and the tiers hold rows 0-2, 3-4 and 5-6.
                     Gy = ((dataGridView3.RowCount - 1) 
                                 / comboBox2.SelectedIndex);
-                    Jisuu = ((dataGridView3.RowCount - 1) 
+                    Gy_Rest = ((dataGridView3.RowCount - 1) 
                                 % comboBox2.SelectedIndex);
-                    for (Ryo = 1; (Ryo <= comboBox2.SelectedIndex); Ryo = (Ryo + 1))
+                    for (Dan = 1; (Dan <= comboBox2.SelectedIndex); Dan = (Dan + 1))
                     {
-                        if (((Jisuu > 0) 
-                                    && (Ryo <= Jisuu)))
+                        if (((Gy_Rest > 0) 
+                                    && (Dan <= Gy_Rest)))
                         {
-                            Q_Scn[Ryo] = ((Gy * Ryo) 
-                                        + Ryo);
+                            Dan_Top[Dan] = ((Gy * Dan) 
+                                        + Dan);
                         }
                         else
                         {
-                            Q_Scn[Ryo] = ((Gy * Ryo) 
-                                        + Jisuu);
+                            Dan_Top[Dan] = ((Gy * Dan) 
+                                        + Gy_Rest);
                         }
                     }
-                    // Mx1 is the column pitch, the width left of the question label divided by the
-                    // column count of the fullest tier. A zero Gy with Jisuu 0 divides by zero
-                    // here.
-                    if ((Jisuu == 0))
+                    // Col_Pitch is the column pitch, the width left of the question label divided
+                    // by the column count of the fullest tier. A zero Gy with Gy_Rest 0 divides by
+                    // zero here.
+                    if ((Gy_Rest == 0))
                     {
-                        Mx1 = (((Toi_X - F_Size) 
+                        Col_Pitch = (((Toi_X - F_Size) 
                                     - F_Size_B) 
                                     / Gy);
                     }
                     else
                     {
-                        Mx1 = (((Toi_X - F_Size) 
+                        Col_Pitch = (((Toi_X - F_Size) 
                                     - F_Size_B) 
                                     / (Gy + 1));
                     }
-                    // Q_Pkg is the distance from the right page edge to the current column, so x =
-                    // P_Yoko - Q_Pkg, and columns advance leftward as Q_Pkg grows.
-                    Q_Pkg = (((P_Yoko - Toi_X) 
+                    // Ox is the distance from the right page edge to the current column, so x =
+                    // P_Yoko - Ox, and columns advance leftward as Ox grows.
+                    Ox = (((P_Yoko - Toi_X) 
                                 + (F_Size * 1.5)) 
                                 + F_Size_B);
                 }
@@ -275,7 +275,7 @@ namespace WindowsFormsApplication1
                     // With no tier selected, column 17 of the last data row gives the number of
                     // blocks, and the column pitch is divided by it. The cell is cast directly to
                     // int, so it must hold a boxed int.
-                    Mx1 = (((Toi_X - F_Size) 
+                    Col_Pitch = (((Toi_X - F_Size) 
                                 - F_Size_B) 
                                 / ((int)(dataGridView3[17, (dataGridView3.RowCount - 2)].Value)));
                     Yblock_Flg = 1;
@@ -287,7 +287,7 @@ namespace WindowsFormsApplication1
                     {
                         Oy = (F_Size * 2);
                     }
-                    Q_Pkg = (((P_Yoko - Toi_X) 
+                    Ox = (((P_Yoko - Toi_X) 
                                 + (F_Size * 1.5)) 
                                 + F_Size_B);
                 }
@@ -299,28 +299,28 @@ namespace WindowsFormsApplication1
                 {
                     Dan_Flg = 0;
                     // Tiers are scanned from last to first, and Dan_Flg keeps only the deepest
-                    // tier whose start this row has reached. Q_Pkg resets to the first column
+                    // tier whose start this row has reached. Ox resets to the first column
                     // whenever a row opens a tier. The else branch can reset Oy on earlier-tier
                     // checks before the matching tier sets it, so the scan order matters.
-                    for (Ryo = comboBox2.SelectedIndex; (Ryo >= 1); Ryo = (Ryo - 1))
+                    for (Dan = comboBox2.SelectedIndex; (Dan >= 1); Dan = (Dan - 1))
                     {
-                        if ((Bn == Q_Scn[Ryo]))
+                        if ((Bn == Dan_Top[Dan]))
                         {
-                            Q_Pkg = (((P_Yoko - Toi_X) 
+                            Ox = (((P_Yoko - Toi_X) 
                                         + (F_Size * 1.5)) 
                                         + F_Size_B);
                         }
-                        if (((Bn + 1) > Q_Scn[Ryo]))
+                        if (((Bn + 1) > Dan_Top[Dan]))
                         {
                             if ((Dan_Flg == 0))
                             {
                                 if ((checkBox3.Checked == true))
                                 {
-                                    Oy = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex * Ryo + Kgr_LY + F_Size;
+                                    Oy = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex * Dan + Kgr_LY + F_Size;
                                 }
                                 else
                                 {
-                                    Oy = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex * Ryo + F_Size;
+                                    Oy = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex * Dan + F_Size;
                                 }
                                 Dan_Flg = 1;
                             }
@@ -342,7 +342,7 @@ namespace WindowsFormsApplication1
                 {
                     Yoko = ((int)(dataGridView3[17, Bn].Value));
                     // In block mode a change of block number restarts at the top and jumps to the
-                    // block's column, Mx1 * (Yoko - 1) past the first.
+                    // block's column, Col_Pitch * (Yoko - 1) past the first.
                     if ((Yblock_Flg != Yoko))
                     {
                         if ((checkBox3.Checked == true))
@@ -353,10 +353,10 @@ namespace WindowsFormsApplication1
                         {
                             Oy = (F_Size * 2);
                         }
-                        Q_Pkg = (((P_Yoko - Toi_X) 
+                        Ox = (((P_Yoko - Toi_X) 
                                     + (F_Size * 1.5)) 
                                     + F_Size_B 
-                                    + (Mx1 * (Yoko - 1)));
+                                    + (Col_Pitch * (Yoko - 1)));
                         Yblock_Flg = Yoko;
                     }
                 }
@@ -383,13 +383,13 @@ namespace WindowsFormsApplication1
                     {
                         P_Siki[i] = System.Convert.ToInt32(dataGridView3[(i + 18), Bn].Value);
                     }
-                    // For a type-2 box the text length from column i + 5 is stored at Yblock_Col[i
+                    // For a type-2 box the text length from column i + 5 is stored at Kogaki_Su[i
                     // * 2], the same even index as its slot. This pass reads the cell without a
                     // null check, so a type-2 row needs that cell filled.
                     if ((P_Siki[i] == 2))
                     {
-                        Bnkpr_Txt = dataGridView3[(i + 5), Bn].Value.ToString();
-                        Yblock_Col[(i * 2)] = Bnkpr_Txt.Length;
+                        Kogaki_Txt = dataGridView3[(i + 5), Bn].Value.ToString();
+                        Kogaki_Su[(i * 2)] = Kogaki_Txt.Length;
                     }
                 }
                 // The "(n)" number is drawn horizontally above the sentence at 0.7 of the body
@@ -397,60 +397,60 @@ namespace WindowsFormsApplication1
                 // pass repeats the same shift.
                 if ((checkBox1.Checked == true))
                 {
-                    Dx = (P_Yoko - Q_Pkg - F_Size_B / 2 + Px) * P_Over + 0.5;
+                    Dx = (P_Yoko - Ox - F_Size_B / 2 + Px) * P_Over + 0.5;
                     Dy = (Oy + Py) * P_Over + 0.5;
                     f = new System.Drawing.Font(No_F, ((int)((F_Size_B * 0.7 * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
-                    P_Scn = 0;
-                    fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 1, 0, Black_Col, ("(" 
+                    Txt_Rad = 0;
+                    fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 1, 0, Black_Col, ("(" 
                                     + ((Bn + 1).ToString() + ")")), f, 0);
                     Oy = Oy + F_Size_B * 0.7 + F_Size_B / 4;
-                    P_Scn = 270;
+                    Txt_Rad = 270;
                 }
                 f = new System.Drawing.Font(F_Name, ((int)((F_Size_B * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
-                Tekisuu = dataGridView3[1, Bn].Value.ToString();
-                // T_Kugiri walks the sentence one character at a time. After every segment it
+                Mondai_Txt = dataGridView3[1, Bn].Value.ToString();
+                // Txt_Pos walks the sentence one character at a time. After every segment it
                 // skips one extra character, so the sentence text must hold one separator
                 // character between segments.
-                T_Kugiri = 0;
-                Ground20 = F_Size_B / 3 * P_Over + 0.5;
-                for (Dmo_Siki = 1; (Dmo_Siki <= 7); Dmo_Siki = (Dmo_Siki + 1))
+                Txt_Pos = 0;
+                Side_Inset = F_Size_B / 3 * P_Over + 0.5;
+                for (Seg = 1; (Seg <= 7); Seg = (Seg + 1))
                 {
-                    switch (Dmo_Siki)
+                    switch (Seg)
                     {
                         case 1:
                         case 3:
                         case 5:
                         case 7:
-                            for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                            for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Seg]); Kai_Suu = (Kai_Suu + 1))
                             {
-                                Dx = (P_Yoko - Q_Pkg + Px) * P_Over + 0.5;
+                                Dx = (P_Yoko - Ox + Px) * P_Over + 0.5;
                                 Dy = (Oy + Py) * P_Over + 0.5;
                                 // A long-vowel dash is drawn horizontally, shifted one character
                                 // left, and passed with flag 1, so it reads as a vertical stroke
                                 // in vertical text.
-                                if ((Tekisuu.Substring(T_Kugiri, 1) == "－"))
+                                if ((Mondai_Txt.Substring(Txt_Pos, 1) == "－"))
                                 {
-                                    Dx = (P_Yoko - Q_Pkg + Px - F_Size_B) * P_Over + 0.5;
-                                    Yblock_Bld = 1;
-                                    P_Scn = 0;
+                                    Dx = (P_Yoko - Ox + Px - F_Size_B) * P_Over + 0.5;
+                                    Txt_Rot = 1;
+                                    Txt_Rad = 0;
                                 }
                                 else
                                 {
-                                    Yblock_Bld = 0;
-                                    P_Scn = 270;
+                                    Txt_Rot = 0;
+                                    Txt_Rad = 270;
                                 }
-                                fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Black_Col, Tekisuu.Substring(T_Kugiri, 1), f, Yblock_Bld);
-                                T_Kugiri = T_Kugiri + 1;
+                                fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Black_Col, Mondai_Txt.Substring(Txt_Pos, 1), f, Txt_Rot);
+                                Txt_Pos = Txt_Pos + 1;
                                 Oy = Oy + F_Size_B;
                             }
-                            P_Scn = 270;
-                            T_Kugiri = T_Kugiri + 1;
-                            if ((Dmo_Siki < 7))
+                            Txt_Rad = 270;
+                            Txt_Pos = Txt_Pos + 1;
+                            if ((Seg < 7))
                             {
                                 // The quarter gap after a text run depends on the following answer
                                 // slot being non-empty, except after the first run, where it
                                 // depends on that run itself.
-                                if ((Dmo_Siki == 1))
+                                if ((Seg == 1))
                                 {
                                     if ((Yoko_LenW[1] > 0))
                                     {
@@ -459,7 +459,7 @@ namespace WindowsFormsApplication1
                                 }
                                 else
                                 {
-                                    if ((Yoko_LenW[Dmo_Siki + 1] > 0))
+                                    if ((Yoko_LenW[Seg + 1] > 0))
                                     {
                                         Oy = Oy + F_Size_B / 4;
                                     }
@@ -469,27 +469,27 @@ namespace WindowsFormsApplication1
                         case 2:
                         case 4:
                         case 6:
-                            if ((Yoko_LenW[Dmo_Siki] > 0))
+                            if ((Yoko_LenW[Seg] > 0))
                             {
-                                Lx = (P_Yoko - F_Size_B * 1.5 - Q_Pkg + Px) * P_Over + 0.5;
+                                Lx = (P_Yoko - F_Size_B * 1.5 - Ox + Px) * P_Over + 0.5;
                                 Lw = F_Size_B * 2 * P_Over + 0.5;
                                 Ly = (Oy + Py) * P_Over + 0.5;
                                 // Types 1 and 2 get a top rule, and type 3 only gets a side line.
                                 // Each box is 2 * F_Size_B square.
-                                if ((P_Siki[Dmo_Siki / 2] < 3))
+                                if ((P_Siki[Seg / 2] < 3))
                                 {
                                     pot[0] = new System.Drawing.Point(((int)(Lx)), ((int)(Ly)));
                                     pot[1] = new System.Drawing.Point(((int)((Lx + Lw))), ((int)(Ly)));
                                     lin = new System.Drawing.Pen(System.Drawing.Color.Black, 1);
                                     gra.DrawLine(lin, pot[0], pot[1]);
                                 }
-                                switch (P_Siki[Dmo_Siki / 2])
+                                switch (P_Siki[Seg / 2])
                                 {
                                     // Type 1 draws one box per character with the answer in red,
                                     // each box 2 * F_Size_B tall. Only the first box draws its top
                                     // edge because each later top is shared with the box above.
                                     case 1:
-                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Seg]); Kai_Suu = (Kai_Suu + 1))
                                         {
                                             pot[0] = new System.Drawing.Point(((int)(Lx)), ((int)(Ly)));
                                             pot[1] = new System.Drawing.Point(((int)(Lx)), ((int)((Ly + Lw))));
@@ -503,10 +503,10 @@ namespace WindowsFormsApplication1
                                             {
                                                 gra.DrawLine(lin, pot[3], pot[0]);
                                             }
-                                            Dx = (P_Yoko - Q_Pkg + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + Px) * P_Over + 0.5;
                                             Dy = (Oy + F_Size_B / 2 + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Red_Col, Tekisuu.Substring(T_Kugiri, 1), f, 0);
-                                            T_Kugiri = T_Kugiri + 1;
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Red_Col, Mondai_Txt.Substring(Txt_Pos, 1), f, 0);
+                                            Txt_Pos = Txt_Pos + 1;
                                             Oy = Oy + F_Size_B * 2;
                                             Ly = (Oy + Py) * P_Over + 0.5;
                                         }
@@ -525,9 +525,9 @@ namespace WindowsFormsApplication1
                                         gra.DrawLine(lin, pot[1], pot[2]);
                                         gra.DrawLine(lin, pot[2], pot[3]);
                                         gra.DrawLine(lin, pot[3], pot[0]);
-                                        Kankaku = (F_Size_B * 2 * 3 - F_Size_B * Yblock_Col[Dmo_Siki]) / Yblock_Col[Dmo_Siki];
+                                        Kankaku = (F_Size_B * 2 * 3 - F_Size_B * Kogaki_Su[Seg]) / Kogaki_Su[Seg];
                                         Sub_Y = Oy;
-                                        for (Kai_Suu = 0; (Kai_Suu < Yblock_Col[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                                        for (Kai_Suu = 0; (Kai_Suu < Kogaki_Su[Seg]); Kai_Suu = (Kai_Suu + 1))
                                         {
                                             if ((Kai_Suu == 0))
                                             {
@@ -537,32 +537,32 @@ namespace WindowsFormsApplication1
                                             {
                                                 Sub_Y = Sub_Y + Kankaku + F_Size_B;
                                             }
-                                            Dx = (P_Yoko - Q_Pkg + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + Px) * P_Over + 0.5;
                                             Dy = (Sub_Y + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Red_Col, Tekisuu.Substring(T_Kugiri, 1), f, 0);
-                                            T_Kugiri = T_Kugiri + 1;
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Red_Col, Mondai_Txt.Substring(Txt_Pos, 1), f, 0);
+                                            Txt_Pos = Txt_Pos + 1;
                                         }
                                         Oy = Oy + F_Size_B * 2 * 3;
                                         break;
                                     // Type 3 shows the text in black with a side line inset by a
                                     // third of a character, and it advances like type 1.
                                     case 3:
-                                        pot[0] = new System.Drawing.Point(((int)((Lx + Lw - Ground20))), ((int)(Ly)));
-                                        pot[1] = new System.Drawing.Point(((int)((Lx + Lw - Ground20))), ((int)((Ly + (Lw * Yoko_LenW[Dmo_Siki])))));
+                                        pot[0] = new System.Drawing.Point(((int)((Lx + Lw - Side_Inset))), ((int)(Ly)));
+                                        pot[1] = new System.Drawing.Point(((int)((Lx + Lw - Side_Inset))), ((int)((Ly + (Lw * Yoko_LenW[Seg])))));
                                         lin = new System.Drawing.Pen(System.Drawing.Color.Black, 1);
                                         gra.DrawLine(lin, pot[0], pot[1]);
-                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Seg]); Kai_Suu = (Kai_Suu + 1))
                                         {
-                                            Dx = (P_Yoko - Q_Pkg + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + Px) * P_Over + 0.5;
                                             Dy = (Oy + F_Size_B / 2 + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Black_Col, Tekisuu.Substring(T_Kugiri, 1), f, 0);
-                                            T_Kugiri = T_Kugiri + 1;
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Black_Col, Mondai_Txt.Substring(Txt_Pos, 1), f, 0);
+                                            Txt_Pos = Txt_Pos + 1;
                                             Oy = Oy + F_Size_B * 2;
                                         }
                                         break;
                                 }
-                                T_Kugiri = T_Kugiri + 1;
-                                if ((Yoko_LenW[Dmo_Siki + 1] > 0))
+                                Txt_Pos = Txt_Pos + 1;
+                                if ((Yoko_LenW[Seg + 1] > 0))
                                 {
                                     Oy = Oy + (F_Size_B / 4);
                                 }
@@ -575,11 +575,11 @@ namespace WindowsFormsApplication1
                 // 0.7, plus 0.3 when numbers are shown and 0.1 when not.
                 if ((comboBox2.SelectedIndex > 0))
                 {
-                    Q_Pkg = (Q_Pkg + Mx1);
+                    Ox = (Ox + Col_Pitch);
                 }
                 else
                 {
-                    if ((Tekisuu.Substring((Tekisuu.Length - 1), 1) == "。"))
+                    if ((Mondai_Txt.Substring((Mondai_Txt.Length - 1), 1) == "。"))
                     {
                         Txt_Y = 0.2;
                     }
@@ -598,7 +598,7 @@ namespace WindowsFormsApplication1
                     Oy = Oy + F_Size_B * Txt_Y;
                 }
             }
-            // The readings use a font 0.6 times the body size. Resetting Yblock_Flg, Oy and Q_Pkg
+            // The readings use a font 0.6 times the body size. Resetting Yblock_Flg, Oy and Ox
             // replays the first pass's positions.
             f = new System.Drawing.Font(F_Name, ((int)((F_Size_B / 2 * 1.2 * P_Over + 0.5))), System.Drawing.GraphicsUnit.Pixel);
             if ((comboBox2.SelectedIndex == 0))
@@ -613,7 +613,7 @@ namespace WindowsFormsApplication1
             {
                 Oy = (F_Size * 2);
             }
-            Q_Pkg = (((P_Yoko - Toi_X) 
+            Ox = (((P_Yoko - Toi_X) 
                         + (F_Size * 1.5)) 
                         + F_Size_B);
             for (Bn = 0; (Bn <= (dataGridView3.RowCount - 2)); Bn = (Bn + 1))
@@ -621,25 +621,25 @@ namespace WindowsFormsApplication1
                 if ((comboBox2.SelectedIndex > 0))
                 {
                     Dan_Flg = 0;
-                    for (Ryo = comboBox2.SelectedIndex; (Ryo >= 1); Ryo = (Ryo - 1))
+                    for (Dan = comboBox2.SelectedIndex; (Dan >= 1); Dan = (Dan - 1))
                     {
-                        if ((Bn == Q_Scn[Ryo]))
+                        if ((Bn == Dan_Top[Dan]))
                         {
-                            Q_Pkg = (((P_Yoko - Toi_X) 
+                            Ox = (((P_Yoko - Toi_X) 
                                         + (F_Size * 1.5)) 
                                         + F_Size_B);
                         }
-                        if (((Bn + 1) > Q_Scn[Ryo]))
+                        if (((Bn + 1) > Dan_Top[Dan]))
                         {
                             if ((Dan_Flg == 0))
                             {
                                 if ((checkBox3.Checked == true))
                                 {
-                                    Oy = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex * Ryo + Kgr_LY + F_Size;
+                                    Oy = (P_Tate - Kgr_LY - F_Size) / comboBox2.SelectedIndex * Dan + Kgr_LY + F_Size;
                                 }
                                 else
                                 {
-                                    Oy = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex * Ryo + F_Size;
+                                    Oy = (P_Tate - F_Size * 2) / comboBox2.SelectedIndex * Dan + F_Size;
                                 }
                                 Dan_Flg = 1;
                             }
@@ -679,10 +679,10 @@ namespace WindowsFormsApplication1
                         {
                             Oy = (F_Size * 2);
                         }
-                        Q_Pkg = (((P_Yoko - Toi_X) 
+                        Ox = (((P_Yoko - Toi_X) 
                                     + (F_Size * 1.5)) 
                                     + F_Size_B 
-                                    + (Mx1 * (Yoko - 1)));
+                                    + (Col_Pitch * (Yoko - 1)));
                         Yblock_Flg = Yoko;
                     }
                 }
@@ -711,13 +711,13 @@ namespace WindowsFormsApplication1
                     {
                         if ((dataGridView3[(i + 5), Bn].Value == null))
                         {
-                            Bnkpr_Txt = "";
-                            Yblock_Col[(i * 2)] = 0;
+                            Kogaki_Txt = "";
+                            Kogaki_Su[(i * 2)] = 0;
                         }
                         else
                         {
-                            Bnkpr_Txt = dataGridView3[(i + 5), Bn].Value.ToString();
-                            Yblock_Col[(i * 2)] = Bnkpr_Txt.Length;
+                            Kogaki_Txt = dataGridView3[(i + 5), Bn].Value.ToString();
+                            Kogaki_Su[(i * 2)] = Kogaki_Txt.Length;
                         }
                     }
                 }
@@ -725,15 +725,15 @@ namespace WindowsFormsApplication1
                 {
                     Oy = Oy + F_Size_B * 0.7 + F_Size_B / 4;
                 }
-                // Readings are split on "/", one piece per answer slot. Y_Yobi is the read
+                // Readings are split on "/", one piece per answer slot. Yomi_Pos is the read
                 // position, and a missing "/" runs to the end of the string. A row without
                 // readings, or with fewer pieces than slots, leaves the remaining slots empty.
-                Tekisuu = dataGridView3[1, Bn].Value.ToString();
-                Josuushi_Txt = System.Convert.ToString(dataGridView3[2, Bn].Value);
-                Y_Yobi = 0;
-                for (Dmo_Siki = 1; (Dmo_Siki <= 7); Dmo_Siki = (Dmo_Siki + 1))
+                Mondai_Txt = dataGridView3[1, Bn].Value.ToString();
+                Yomi_Txt = System.Convert.ToString(dataGridView3[2, Bn].Value);
+                Yomi_Pos = 0;
+                for (Seg = 1; (Seg <= 7); Seg = (Seg + 1))
                 {
-                    switch (Dmo_Siki)
+                    switch (Seg)
                     {
                         case 1:
                         case 3:
@@ -741,13 +741,13 @@ namespace WindowsFormsApplication1
                         case 7:
                             // Text runs draw nothing here but advance Oy exactly as in the first
                             // pass.
-                            for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                            for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Seg]); Kai_Suu = (Kai_Suu + 1))
                             {
                                 Oy = (Oy + F_Size_B);
                             }
-                            if ((Dmo_Siki < 7))
+                            if ((Seg < 7))
                             {
-                                if ((Dmo_Siki == 1))
+                                if ((Seg == 1))
                                 {
                                     if ((Yoko_LenW[1] > 0))
                                     {
@@ -756,7 +756,7 @@ namespace WindowsFormsApplication1
                                 }
                                 else
                                 {
-                                    if ((Yoko_LenW[(Dmo_Siki + 1)] > 0))
+                                    if ((Yoko_LenW[(Seg + 1)] > 0))
                                     {
                                         Oy = Oy + F_Size_B / 4;
                                     }
@@ -766,72 +766,72 @@ namespace WindowsFormsApplication1
                         case 2:
                         case 4:
                         case 6:
-                            if ((Yoko_LenW[Dmo_Siki] > 0))
+                            if ((Yoko_LenW[Seg] > 0))
                             {
-                                switch (P_Siki[(Dmo_Siki / 2)])
+                                switch (P_Siki[(Seg / 2)])
                                 {
                                     // Type 1 slots place the piece for each box beside it, 1.15
                                     // characters to the right, with one piece per box.
                                     case 1:
-                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Dmo_Siki]); Kai_Suu = (Kai_Suu + 1))
+                                        for (Kai_Suu = 0; (Kai_Suu < Yoko_LenW[Seg]); Kai_Suu = (Kai_Suu + 1))
                                         {
-                                            Slash_P = Josuushi_Txt.IndexOf("/", Y_Yobi);
+                                            Slash_P = Yomi_Txt.IndexOf("/", Yomi_Pos);
                                             if ((Slash_P < 0))
                                             {
-                                                Slash_P = Josuushi_Txt.Length;
+                                                Slash_P = Yomi_Txt.Length;
                                             }
-                                            Dx = (P_Yoko - Q_Pkg + F_Size_B * 1.15 + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + F_Size_B * 1.15 + Px) * P_Over + 0.5;
                                             Dy = (Oy + F_Size_B + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 1, 2, Black_Col, Josuushi_Txt.Substring(Y_Yobi, (Slash_P - Y_Yobi)), f, 0);
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 1, 2, Black_Col, Yomi_Txt.Substring(Yomi_Pos, (Slash_P - Yomi_Pos)), f, 0);
                                             Oy = (Oy + F_Size_B * 2);
-                                            Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
+                                            Yomi_Pos = System.Math.Min(Slash_P + 1, Yomi_Txt.Length);
                                         }
                                         break;
                                     // Type 2 spreads the reading's characters evenly over the
-                                    // three-square box at half size. An empty piece makes Cr1 zero
-                                    // and divides by zero.
+                                    // three-square box at half size. An empty piece makes Yomi_Len
+                                    // zero and divides by zero.
                                     case 2:
-                                        Slash_P = Josuushi_Txt.IndexOf("/", Y_Yobi);
+                                        Slash_P = Yomi_Txt.IndexOf("/", Yomi_Pos);
                                         if ((Slash_P < 0))
                                         {
-                                            Slash_P = Josuushi_Txt.Length;
+                                            Slash_P = Yomi_Txt.Length;
                                         }
-                                        Cr1 = (Slash_P - Y_Yobi);
-                                        Kankaku = (F_Size_B * 2 * 3 - F_Size_B / 2 * Cr1) / Cr1;
+                                        Yomi_Len = (Slash_P - Yomi_Pos);
+                                        Kankaku = (F_Size_B * 2 * 3 - F_Size_B / 2 * Yomi_Len) / Yomi_Len;
                                         Sub_Y = Oy + Kankaku / 2;
-                                        for (; (Y_Yobi < Slash_P); Y_Yobi = (Y_Yobi + 1))
+                                        for (; (Yomi_Pos < Slash_P); Yomi_Pos = (Yomi_Pos + 1))
                                         {
-                                            Dx = (P_Yoko - Q_Pkg + F_Size_B * 1.15 + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + F_Size_B * 1.15 + Px) * P_Over + 0.5;
                                             Dy = (Sub_Y + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Black_Col, Josuushi_Txt.Substring(Y_Yobi, 1), f, 0);
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Black_Col, Yomi_Txt.Substring(Yomi_Pos, 1), f, 0);
                                             Sub_Y = Sub_Y + Kankaku + F_Size_B / 2;
                                         }
                                         Oy = (Oy + F_Size_B * 2 * 3);
-                                        Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
+                                        Yomi_Pos = System.Math.Min(Slash_P + 1, Yomi_Txt.Length);
                                         break;
                                     // Type 3 prints the reading in red beside its run, spread over
                                     // the slot length.
                                     case 3:
-                                        Slash_P = Josuushi_Txt.IndexOf("/", Y_Yobi);
+                                        Slash_P = Yomi_Txt.IndexOf("/", Yomi_Pos);
                                         if ((Slash_P < 0))
                                         {
-                                            Slash_P = Josuushi_Txt.Length;
+                                            Slash_P = Yomi_Txt.Length;
                                         }
-                                        Cr1 = (Slash_P - Y_Yobi);
-                                        Kankaku = (F_Size_B * 2 * Yoko_LenW[Dmo_Siki] - F_Size_B / 2 * Cr1) / Cr1;
+                                        Yomi_Len = (Slash_P - Yomi_Pos);
+                                        Kankaku = (F_Size_B * 2 * Yoko_LenW[Seg] - F_Size_B / 2 * Yomi_Len) / Yomi_Len;
                                         Sub_Y = Oy + Kankaku / 2;
-                                        for (; (Y_Yobi < Slash_P); Y_Yobi = (Y_Yobi + 1))
+                                        for (; (Yomi_Pos < Slash_P); Yomi_Pos = (Yomi_Pos + 1))
                                         {
-                                            Dx = (P_Yoko - Q_Pkg + F_Size_B + Px) * P_Over + 0.5;
+                                            Dx = (P_Yoko - Ox + F_Size_B + Px) * P_Over + 0.5;
                                             Dy = (Sub_Y + Py) * P_Over + 0.5;
-                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), P_Scn, 0, 2, Red_Col, Josuushi_Txt.Substring(Y_Yobi, 1), f, 0);
+                                            fontOut(gra, ((int)(Dx)), ((int)(Dy)), Txt_Rad, 0, 2, Red_Col, Yomi_Txt.Substring(Yomi_Pos, 1), f, 0);
                                             Sub_Y = Sub_Y + Kankaku + F_Size_B / 2;
                                         }
-                                        Oy = Oy + F_Size_B * 2 * Yoko_LenW[Dmo_Siki];
-                                        Y_Yobi = System.Math.Min(Slash_P + 1, Josuushi_Txt.Length);
+                                        Oy = Oy + F_Size_B * 2 * Yoko_LenW[Seg];
+                                        Yomi_Pos = System.Math.Min(Slash_P + 1, Yomi_Txt.Length);
                                         break;
                                 }
-                                if ((Yoko_LenW[Dmo_Siki + 1] > 0))
+                                if ((Yoko_LenW[Seg + 1] > 0))
                                 {
                                     Oy = Oy + F_Size_B / 4;
                                 }
@@ -841,11 +841,11 @@ namespace WindowsFormsApplication1
                 }
                 if ((comboBox2.SelectedIndex > 0))
                 {
-                    Q_Pkg = (Q_Pkg + Mx1);
+                    Ox = (Ox + Col_Pitch);
                 }
                 else
                 {
-                    if ((Tekisuu.Substring((Tekisuu.Length - 1), 1) == "。"))
+                    if ((Mondai_Txt.Substring((Mondai_Txt.Length - 1), 1) == "。"))
                     {
                         Txt_Y = 0.2;
                     }
