@@ -25,14 +25,14 @@ namespace WindowsFormsApplication1
             Int32[] yoko_sen = new Int32[6];
             int iCnt, i, ii;
             double dp_zoom, dX, dY, W_X, W_Y;
-            double w, h, w1, R_Print_Pitch, R_Print_Font, wmove;
-            double shift_x, retsu_kan, Dx, Dy, Dx1, Dy1, dY1, S_X, i_hyouji, kaigyou, gyou_zengo_mod;
+            double w, h, w1, margin_x, margin_y, wmove;
+            double shift_x, retsu_kan, Dx, Dy, Dx1, Dy1, side_inset, S_X, i_hyouji, kankaku, gyou_zengo_mod;
 
-            int yoko_c, i_d, i_n, ii_n, yoko_sen_ct_set, Hdot, hyouji_ichi;
-            int tate_bou, color, color1;
+            int yoko_c, i_d, i_n, ii_n, yoko_sen_ct_set, cur_retsu, hyouji_ichi;
+            int pen_w, color, answer_color;
             byte lngFontDirection;
 
-            float Hosei;
+            float angle;
 
             string w_str, w_str1;
             System.Drawing.Point sp, ep, lp, rp;
@@ -45,15 +45,15 @@ namespace WindowsFormsApplication1
 
             // Index 112 is PHYSICALOFFSETX and 113 is PHYSICALOFFSETY: the unprintable margin, in
             // device dots. Index 8 is HORZRES: the printable width, in dots.
-            R_Print_Pitch = GetDeviceCaps(hdc, 112);
-            R_Print_Font = GetDeviceCaps(hdc, 113);
+            margin_x = GetDeviceCaps(hdc, 112);
+            margin_y = GetDeviceCaps(hdc, 113);
             w1 = GetDeviceCaps(hdc, 8);
             e.Graphics.ReleaseHdc();
 
             e.Graphics.PageUnit = GraphicsUnit.Pixel;
 
             i_d = 0;
-            Hdot = 0;
+            cur_retsu = 0;
             retsu_kan = 0;
             Dx = 0;
             Dy = 0;
@@ -63,15 +63,15 @@ namespace WindowsFormsApplication1
             // w and h convert the physical margin to millimetres and subtract it from the Print_X
             // / Print_Y origin, so layout positions are measured from the paper edge rather than
             // from the printable area.
-            w = Print_X - R_Print_Pitch / dp_zoom;
-            h = Print_Y - R_Print_Font / dp_zoom;
+            w = Print_X - margin_x / dp_zoom;
+            h = Print_Y - margin_y / dp_zoom;
 
             if (checkBox3.Checked == true)
             {
                 // wmove is the right edge of the printable area in millimetres. When it lies left
                 // of the question heading, or left of the name box's right edge, shift_x moves the
                 // heading, name and question elements left by the overlap.
-                wmove = (w1 + R_Print_Pitch) / dp_zoom;
+                wmove = (w1 + margin_x) / dp_zoom;
                 if (wmove < Toi_X)
                 {
                     shift_x = Toi_X - wmove;
@@ -87,32 +87,32 @@ namespace WindowsFormsApplication1
 
             color = System.Drawing.Color.Black.ToArgb();
             if (Kaito_Color == "0") // 解答色
-                color1 = System.Drawing.Color.Black.ToArgb();
+                answer_color = System.Drawing.Color.Black.ToArgb();
             else
-                color1 = System.Drawing.Color.Red.ToArgb();
+                answer_color = System.Drawing.Color.Red.ToArgb();
 
             if (checkBox3.Checked == true)
             {
-                Hosei = 0;
+                angle = 0;
             }
             else
             {
-                // Hosei is passed straight to fontOut. In this method 0 is used for horizontal
+                // angle is passed straight to fontOut. In this method 0 is used for horizontal
                 // labels (the school text, row numbers, the dash) and 270 for vertical body
                 // characters.
-                Hosei = 270;
+                angle = 270;
             }
 
 
             System.Drawing.Font font = new System.Drawing.Font(Dai_F, (int)(Dai_S * dp_zoom + 0.5), GraphicsUnit.Pixel); // 大見出しのフォント
             dX = (Dai_X + w - shift_x) * dp_zoom + 0.5;
             dY = (Dai_Y + h) * dp_zoom + 0.5;
-            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color, textBox1.Text, font, 0);
+            fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, color, textBox1.Text, font, 0);
 
             font = new System.Drawing.Font(Name_F, (int)(Name_S * dp_zoom + 0.5), GraphicsUnit.Pixel); // 氏名のフォント
             dX = (Name_X + w - shift_x) * dp_zoom + 0.5;
             dY = (Name_Y + h) * dp_zoom + 0.5;
-            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 2, 2, color, Name_Txt, font, 0);
+            fontOut(e.Graphics, (int)dX, (int)dY, angle, 2, 2, color, Name_Txt, font, 0);
 
             if (Name_LDW > 0)
             {
@@ -120,8 +120,8 @@ namespace WindowsFormsApplication1
                 W_Y = Name_LW * dp_zoom + 0.5;
                 dX = (Name_LY + h) * dp_zoom + 0.5;
                 dY = Name_LH * dp_zoom + 0.5;
-                tate_bou = (int)(Name_LDW * dp_zoom + 0.5);
-                p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                pen_w = (int)(Name_LDW * dp_zoom + 0.5);
+                p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                 e.Graphics.DrawRectangle(p1, (int)W_X, (int)dX, (int)W_Y, (int)dY);
             }
 
@@ -140,8 +140,8 @@ namespace WindowsFormsApplication1
                     ep = new System.Drawing.Point((int)W_X, (int)(dX + W_Y));
                 }
 
-                tate_bou = (int)(Kgr_LDW * dp_zoom + 0.5);
-                p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                pen_w = (int)(Kgr_LDW * dp_zoom + 0.5);
+                p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                 e.Graphics.DrawLine(p1, sp, ep);
             }
 
@@ -180,18 +180,18 @@ namespace WindowsFormsApplication1
 
 
             font = new System.Drawing.Font(Shi_F, (int)(Shi_S * dp_zoom + 0.5), GraphicsUnit.Pixel); // 市のフォント
-            Hosei = 0;
+            angle = 0;
 
             dX = (Shi_X + w) * dp_zoom + 0.5;
             dY = (Shi_Y + h) * dp_zoom + 0.5;
 
-            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 0, color, Shisetsu, font, 0);
+            fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 0, color, Shisetsu, font, 0);
 
             font = new System.Drawing.Font(Toi_F, (int)(Toi_S * dp_zoom + 0.5), GraphicsUnit.Pixel); // 問題文のフォント
-            Hosei = 270;
+            angle = 270;
             dX = (Toi_X + w - shift_x) * dp_zoom + 0.5;
             dY = (Toi_Y + h) * dp_zoom + 0.5;
-            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color, textBox3.Text, font, 0);
+            fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, color, textBox3.Text, font, 0);
 
             font = new System.Drawing.Font(F_Name, (int)(F_Size * dp_zoom + 0.5), GraphicsUnit.Pixel); // 問題文のフォント
 
@@ -237,9 +237,9 @@ namespace WindowsFormsApplication1
                     // number, and the pitch is the available width divided by it. This cell is
                     // cast directly to int, so it must hold a boxed int.
                     retsu_kan = (Toi_X - F_Size - F_Size_B - shift_x) / (int)dataGridView3[17, dataGridView3.RowCount - 2].Value;
-                    // Hdot remembers the column currently being filled. Starting it at 1 means the
-                    // first row of column 1 keeps the Dx and Dy set just below.
-                    Hdot = 1;
+                    // cur_retsu remembers the column currently being filled. Starting it at 1 means
+                    // the first row of column 1 keeps the Dx and Dy set just below.
+                    cur_retsu = 1;
                     if (checkBox3.Checked == true)
                     {
                         Dy = Kgr_LY + F_Size;
@@ -306,7 +306,7 @@ namespace WindowsFormsApplication1
                     yoko_c = (int)dataGridView3[17, iCnt].Value;
                     // In column mode, a change in column 17 starts a new column at the top. Its x
                     // position is the first column plus retsu_kan times (column - 1).
-                    if (Hdot != yoko_c)
+                    if (cur_retsu != yoko_c)
                     {
                         if (checkBox3.Checked == true)
                         {
@@ -317,7 +317,7 @@ namespace WindowsFormsApplication1
                             Dy = F_Size * 2;
                         }
                         Dx = P_Yoko - Toi_X + F_Size * 1.5 + F_Size_B + retsu_kan * (yoko_c - 1);
-                        Hdot = yoko_c;
+                        cur_retsu = yoko_c;
                     }
                 }
 
@@ -371,17 +371,17 @@ namespace WindowsFormsApplication1
                     dX = (P_Yoko - shift_x - Dx - F_Size_B / 2 + w) * dp_zoom + 0.5;
                     dY = (Dy + h) * dp_zoom + 0.5;
                     font = new System.Drawing.Font(No_F, (int)(F_Size_B * 0.7 * dp_zoom + 0.5), GraphicsUnit.Pixel); // 1列目のフォント
-                    Hosei = 0;
-                    fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 1, 0, color, "(" + (iCnt + 1).ToString() + ")", font, 0);
+                    angle = 0;
+                    fontOut(e.Graphics, (int)dX, (int)dY, angle, 1, 0, color, "(" + (iCnt + 1).ToString() + ")", font, 0);
                     Dy = Dy + F_Size_B * 0.7 + F_Size_B / 4;
-                    Hosei = 270;
+                    angle = 270;
                 }
                 font = new System.Drawing.Font(F_Name, (int)(F_Size_B * dp_zoom + 0.5), GraphicsUnit.Pixel); // 問題文のフォント
                 // Column 1 is read without a null check, so every data row must have question
                 // text. hyouji_ichi walks through it one character per drawn cell.
                 w_str = dataGridView3[1, iCnt].Value.ToString();
                 hyouji_ichi = 0;
-                dY1 = (F_Size_B / 3) * dp_zoom + 0.5;
+                side_inset = (F_Size_B / 3) * dp_zoom + 0.5;
 
 
                 for (ii = 1; ii <= 7; ii++)
@@ -396,24 +396,24 @@ namespace WindowsFormsApplication1
                             {
                                 dX = (P_Yoko - shift_x - Dx + w) * dp_zoom + 0.5;
                                 dY = (Dy + h) * dp_zoom + 0.5;
-                                // A "－" is drawn horizontally (direction 1, Hosei 0) and shifted
+                                // A "－" is drawn horizontally (direction 1, angle 0) and shifted
                                 // one character to the left, so that it lines up in vertical text.
                                 if (w_str.Substring(hyouji_ichi, 1) == "－")
                                 {
                                     dX = (P_Yoko - shift_x - Dx + w - F_Size_B) * dp_zoom + 0.5;
                                     lngFontDirection = 1;
-                                    Hosei = 0;
+                                    angle = 0;
                                 }
                                 else
                                 {
                                     lngFontDirection = 0;
-                                    Hosei = 270;
+                                    angle = 270;
                                 }
-                                fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color, w_str.Substring(hyouji_ichi, 1), font, lngFontDirection);
+                                fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, color, w_str.Substring(hyouji_ichi, 1), font, lngFontDirection);
                                 hyouji_ichi++;
                                 Dy = Dy + F_Size_B;
                             }
-                            Hosei = 270;
+                            angle = 270;
                             // After every segment, hyouji_ichi skips one extra character. The
                             // question text must therefore hold one separator character per
                             // segment beyond the drawn characters, or Substring throws.
@@ -456,8 +456,8 @@ namespace WindowsFormsApplication1
                                 {
                                     sp = new System.Drawing.Point((int)Dx1, (int)Dy1);
                                     ep = new System.Drawing.Point((int)(Dx1 + S_X), (int)Dy1);//十字１組式上ｺﾗｲﾝ
-                                    tate_bou = (int)(Box_LDW * dp_zoom + 0.5);
-                                    p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                                    pen_w = (int)(Box_LDW * dp_zoom + 0.5);
+                                    p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                                     e.Graphics.DrawLine(p1, sp, ep);
                                 }
                                 //2行表示
@@ -471,8 +471,8 @@ namespace WindowsFormsApplication1
                                             ep = new System.Drawing.Point((int)Dx1, (int)(Dy1 + S_X));//十字１組式左ﾗｲﾝ
                                             lp = new System.Drawing.Point((int)(Dx1 + S_X), (int)(Dy1 + S_X));//十字１組式下ｺﾗｲﾝ
                                             rp = new System.Drawing.Point((int)(Dx1 + S_X), (int)Dy1);//十字１組式右ﾗｲﾝ
-                                            tate_bou = (int)(Box_LDW * dp_zoom + 0.5);
-                                            p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                                            pen_w = (int)(Box_LDW * dp_zoom + 0.5);
+                                            p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                                             e.Graphics.DrawLine(p1, sp, ep);
                                             e.Graphics.DrawLine(p1, ep, lp);
                                             e.Graphics.DrawLine(p1, lp, rp);
@@ -492,7 +492,7 @@ namespace WindowsFormsApplication1
                                             {
                                                 dX = (P_Yoko - shift_x - Dx + w) * dp_zoom + 0.5;
                                                 dY = (Dy + F_Size_B / 2 + h) * dp_zoom + 0.5;
-                                                fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color1, w_str.Substring(hyouji_ichi, 1), font, 0);
+                                                fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, answer_color, w_str.Substring(hyouji_ichi, 1), font, 0);
                                             }
                                             // The box characters are still consumed on the
                                             // question sheet, so the text index stays aligned
@@ -507,8 +507,8 @@ namespace WindowsFormsApplication1
                                         ep = new System.Drawing.Point((int)Dx1, (int)(Dy1 + S_X * 3));//十字１組式左ﾗｲﾝ
                                         lp = new System.Drawing.Point((int)(Dx1 + S_X), (int)(Dy1 + S_X * 3));//十字１組式下ｺﾗｲﾝ
                                         rp = new System.Drawing.Point((int)(Dx1 + S_X), (int)Dy1);//十字１組式右ﾗｲﾝ
-                                        tate_bou = (int)(Box_LDW * dp_zoom + 0.5);
-                                        p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                                        pen_w = (int)(Box_LDW * dp_zoom + 0.5);
+                                        p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                                         e.Graphics.DrawLine(p1, sp, ep);
                                         e.Graphics.DrawLine(p1, ep, lp);
                                         e.Graphics.DrawLine(p1, lp, rp);
@@ -518,23 +518,23 @@ namespace WindowsFormsApplication1
                                         // nF)/n, with half a gap first. For example, F=10 and n=3
                                         // gives a gap of 10 and positions +5, +25 and +45. When n
                                         // is 0 the loop draws nothing.
-                                        kaigyou = (F_Size_B * 2 * 3 - F_Size_B * kogaki_za[ii]) / kogaki_za[ii];
+                                        kankaku = (F_Size_B * 2 * 3 - F_Size_B * kogaki_za[ii]) / kogaki_za[ii];
                                         i_hyouji = Dy;
                                         for (i_n = 0; i_n < kogaki_za[ii]; i_n++)
                                         {
                                             if (i_n == 0)
                                             {
-                                                i_hyouji = i_hyouji + kaigyou / 2;
+                                                i_hyouji = i_hyouji + kankaku / 2;
                                             }
                                             else
                                             {
-                                                i_hyouji = i_hyouji + kaigyou + F_Size_B;
+                                                i_hyouji = i_hyouji + kankaku + F_Size_B;
                                             }
                                             if (Mondai_P == 2)//問題か解答入力した時、色を変える
                                             {
                                                 dX = (P_Yoko - shift_x - Dx + w) * dp_zoom + 0.5;
                                                 dY = (i_hyouji + h) * dp_zoom + 0.5;
-                                                fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color1, w_str.Substring(hyouji_ichi, 1), font, 0);
+                                                fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, answer_color, w_str.Substring(hyouji_ichi, 1), font, 0);
                                             }
                                             hyouji_ichi++;
                                         }
@@ -542,18 +542,18 @@ namespace WindowsFormsApplication1
                                         break;
                                     case 3:
                                         // Kind 3 draws only one vertical line, inset by a third of
-                                        // a character (dY1), along the whole run of yoko_bai_za
-                                        // cells.
-                                        sp = new System.Drawing.Point((int)(Dx1 + S_X - dY1), (int)Dy1);
-                                        rp = new System.Drawing.Point((int)(Dx1 + S_X - dY1), (int)(Dy1 + S_X * yoko_bai_za[ii]));
-                                        tate_bou = (int)(Box_LDW * dp_zoom + 0.5);
-                                        p1 = new System.Drawing.Pen(System.Drawing.Color.Black, tate_bou);
+                                        // a character (side_inset), along the whole run of
+                                        // yoko_bai_za cells.
+                                        sp = new System.Drawing.Point((int)(Dx1 + S_X - side_inset), (int)Dy1);
+                                        rp = new System.Drawing.Point((int)(Dx1 + S_X - side_inset), (int)(Dy1 + S_X * yoko_bai_za[ii]));
+                                        pen_w = (int)(Box_LDW * dp_zoom + 0.5);
+                                        p1 = new System.Drawing.Pen(System.Drawing.Color.Black, pen_w);
                                         e.Graphics.DrawLine(p1, sp, rp);
                                         for (ii_n = 0; ii_n < yoko_bai_za[ii]; ii_n++)
                                         {
                                             dX = (P_Yoko - shift_x - Dx + w) * dp_zoom + 0.5;
                                             dY = (Dy + F_Size_B / 2 + h) * dp_zoom + 0.5;
-                                            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color, w_str.Substring(hyouji_ichi, 1), font, 0);
+                                            fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, color, w_str.Substring(hyouji_ichi, 1), font, 0);
                                             hyouji_ichi++;
                                             Dy = Dy + F_Size_B * 2;
                                         }
@@ -604,7 +604,7 @@ namespace WindowsFormsApplication1
             font = new System.Drawing.Font(F_Name, (int)(F_Size_B / 2 * 1.2 * dp_zoom + 0.5), GraphicsUnit.Pixel);
             if (comboBox2.SelectedIndex == 0)
             {
-                Hdot = 1;
+                cur_retsu = 1;
             }
             if (checkBox3.Checked == true)
             {
@@ -665,7 +665,7 @@ namespace WindowsFormsApplication1
                     {
                         yoko_c = System.Convert.ToInt32(dataGridView3[17, iCnt].Value);
                     }
-                    if (Hdot != yoko_c)
+                    if (cur_retsu != yoko_c)
                     {
                         if (checkBox3.Checked == true)
                         {
@@ -676,7 +676,7 @@ namespace WindowsFormsApplication1
                             Dy = F_Size * 2;
                         }
                         Dx = P_Yoko - Toi_X + F_Size * 1.5 + F_Size_B + retsu_kan * (yoko_c - 1);
-                        Hdot = yoko_c;
+                        cur_retsu = yoko_c;
                     }
                 }
 
@@ -781,7 +781,7 @@ namespace WindowsFormsApplication1
                                             // Each kind-1 piece is drawn horizontally (direction
                                             // 1) just to the right of its cell, one piece per
                                             // two-character cell.
-                                            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 1, 2, color, w_str1.Substring(w_position, i - w_position), font, 0);
+                                            fontOut(e.Graphics, (int)dX, (int)dY, angle, 1, 2, color, w_str1.Substring(w_position, i - w_position), font, 0);
                                             Dy = Dy + F_Size_B * 2;
                                             w_position = System.Math.Min(i + 1, w_str1.Length);
                                         }
@@ -794,14 +794,14 @@ namespace WindowsFormsApplication1
                                         // box at half size: the gap is (6F - F/2·n)/n. For
                                         // example, F=10 and n=4 gives a gap of 10 and a step of
                                         // 15. A piece of length 0 divides by zero.
-                                        kaigyou = (F_Size_B * 2 * 3 - F_Size_B / 2 * taisu) / taisu;
-                                        i_hyouji = Dy + kaigyou / 2;
+                                        kankaku = (F_Size_B * 2 * 3 - F_Size_B / 2 * taisu) / taisu;
+                                        i_hyouji = Dy + kankaku / 2;
                                         for (i_n = w_position; i_n < i; i_n++)
                                         {
                                             dX = (P_Yoko - shift_x - Dx + F_Size_B * 1.15 + w) * dp_zoom + 0.5;
                                             dY = (i_hyouji + h) * dp_zoom + 0.5;
-                                            fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color, w_str1.Substring(i_n, 1), font, 0);
-                                            i_hyouji = i_hyouji + kaigyou + F_Size_B / 2;
+                                            fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, color, w_str1.Substring(i_n, 1), font, 0);
+                                            i_hyouji = i_hyouji + kankaku + F_Size_B / 2;
                                         }
                                         Dy = Dy + F_Size_B * 2 * 3;
                                         w_position = System.Math.Min(i + 1, w_str1.Length);
@@ -812,17 +812,17 @@ namespace WindowsFormsApplication1
                                         taisu = i - w_position;
                                         // As in kind 2, but over the yoko_bai_za cells of this
                                         // box. It is drawn only on the answer sheet.
-                                        kaigyou = (F_Size_B * 2 * yoko_bai_za[ii] - F_Size_B / 2 * taisu) / taisu;
-                                        i_hyouji = Dy + kaigyou / 2;
+                                        kankaku = (F_Size_B * 2 * yoko_bai_za[ii] - F_Size_B / 2 * taisu) / taisu;
+                                        i_hyouji = Dy + kankaku / 2;
                                         for (i_n = w_position; i_n < i; i_n++)
                                         {
                                             if (Mondai_P == 2)//問題か解答入力した時、色を変える
                                             {
                                                 dX = (P_Yoko - shift_x - Dx + F_Size_B + w) * dp_zoom + 0.5;
                                                 dY = (i_hyouji + h) * dp_zoom + 0.5;
-                                                fontOut(e.Graphics, (int)dX, (int)dY, Hosei, 0, 2, color1, w_str1.Substring(i_n, 1), font, 0);
+                                                fontOut(e.Graphics, (int)dX, (int)dY, angle, 0, 2, answer_color, w_str1.Substring(i_n, 1), font, 0);
                                             }
-                                            i_hyouji = i_hyouji + kaigyou + F_Size_B / 2;
+                                            i_hyouji = i_hyouji + kankaku + F_Size_B / 2;
                                         }
                                         Dy = Dy + F_Size_B * 2 * yoko_bai_za[ii];
                                         w_position = System.Math.Min(i + 1, w_str1.Length);
