@@ -406,7 +406,7 @@ namespace WindowsFormsApplication1
                     }
                     break;
                 case 2:	// 2つめ
-                       // '数が合っているかチェック
+                    // 数が合っているかチェック
                     for (i = 0; i < 7; i++) Chk_C[i] = -1;
                     // The slash count is checked against the question total that the column-1
                     // check stored in column 5. That check must therefore run first.
